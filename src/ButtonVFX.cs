@@ -1,0 +1,32 @@
+using UnityEngine;
+using UnityEngine.UI;
+
+public class ButtonVFX : MonoBehaviour {
+	public Image myImage;
+	public Sprite[] mySprites;
+	private Color myColor = Color.white;
+	private float tmpAlpha;
+
+	void Start(){
+		myColor = myImage.color;
+	}
+
+	void Update() {
+		// Stored setting doubles as the sprite index, so it must stay below mySprites.Length;
+		// alpha is 0.2 for 0, 0.7 for 1, 1 above.
+		int current = PlayerPrefs.GetInt("VideoFXSetting");
+
+		myImage.sprite = mySprites[current];
+
+		if(current > 1) {
+			tmpAlpha = 1;
+		} else if(current == 1) {
+			tmpAlpha = 0.7f;
+		} else {
+			tmpAlpha = 0.2f;
+		}
+
+		myColor.a = tmpAlpha;
+		myImage.color = myColor;
+	}
+}

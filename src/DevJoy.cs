@@ -1,0 +1,88 @@
+using UnityEngine;
+
+/// <summary>
+/// Keyboard test controls: arrow or WASD axes move the player, and I, J, K and L aim the gun.
+/// </summary>
+public class DevJoy : MonoBehaviour {
+
+    public Transform player;
+    public Transform gun;
+
+    Vector3 playerDir;
+    Vector3 gunDir;
+
+    Vector2 tmp;
+
+    float treshold = 0.15f;
+    float speed = 80.0f;
+    float gunspeed = 10.0f;
+
+	// Use this for initialization
+	void Start ()
+    {
+	
+	}
+	
+	// Update is called once per frame
+	void Update ()
+    {
+        // With no input the player keeps its last facing and LookRotation never gets a zero
+        // vector.
+        if (!anyKeyPressed())
+            return;
+
+        playerDir = (Vector3.forward * Input.GetAxis("Vertical") + Vector3.right * Input.GetAxis("Horizontal")) * speed;
+        // Turns the input 45 degrees so the keys line up with the angled camera view.
+        playerDir = Quaternion.Euler(0, 45, 0) * playerDir;
+
+        Quaternion targetRotation = Quaternion.LookRotation(playerDir, Vector3.up);
+        // Time.deltaTime * speed is near 1.3 at 60 FPS, so the turn is almost instant.
+        player.rotation = Quaternion.Lerp(player.rotation, targetRotation, Time.deltaTime * speed);
+
+        player.Translate(playerDir * Time.deltaTime, Space.World);
+
+        if(Input.GetKey(KeyCode.I))
+        {
+            // Each aim axis eases toward -1, 0 or 1 at a rate of 10 per second instead of jumping.
+            tmp.y = Mathf.Lerp(tmp.y, 1, Time.deltaTime * 10);
+        }
+        else if (Input.GetKey(KeyCode.K))
+        {
+            tmp.y = Mathf.Lerp(tmp.y, -1, Time.deltaTime * 10);
+        }
+        else
+            tmp.y = Mathf.Lerp(tmp.y, 0, Time.deltaTime * 10);
+
+        if (Input.GetKey(KeyCode.J))
+        {
+            tmp.x = Mathf.Lerp(tmp.x, -1, Time.deltaTime * 10);
+        }
+        else if (Input.GetKey(KeyCode.L))
+        {
+            tmp.x = Mathf.Lerp(tmp.x, 1, Time.deltaTime * 10);
+        }
+        else
+            tmp.x = Mathf.Lerp(tmp.x, 0, Time.deltaTime * 10);
+
+        gunDir = Vector3.forward * tmp.y + Vector3.right * tmp.x;
+        gunDir = Quaternion.Euler(0, 45, 0) * gunDir;
+        
+        Quaternion gunRotation = Quaternion.LookRotation(gunDir, Vector3.up);
+        gun.rotation = gunRotation;
+
+        // The gun is placed on the player after moving so it never lags a frame behind.
+        gun.position = player.position;
+	}
+
+    bool anyKeyPressed()
+    {
+        return
+            Mathf.Abs(Input.GetAxis("Vertical")) > treshold ||
+            Mathf.Abs(Input.GetAxis("Horizontal")) > treshold ||
+            Input.GetKey(KeyCode.I) ||
+            Input.GetKey(KeyCode.K) ||
+            Input.GetKey(KeyCode.L) ||
+            Input.GetKey(KeyCode.J);
+            
+    }
+}

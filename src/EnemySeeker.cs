@@ -1,0 +1,9 @@
+using UnityEngine;
+
+public class EnemySeeker : MonoBehaviour
+{
+    /// <summary>
+    /// Holds a layer mask only.
+    /// </summary>
+    public LayerMask mask;
+}

@@ -1,0 +1,19 @@
+using UnityEngine;
+
+public class Hide : MonoBehaviour {
+
+public Renderer rend;
+
+public CurrentVisibility other;
+
+/// <summary>
+/// Shows this renderer exactly when the other object is not visible.
+/// </summary>
+void Update () {
+		if (other.isVisible) {
+			rend.enabled = false;
+		} else {
+			rend.enabled = true;
+		}
+	}
+}

@@ -20,7 +20,7 @@ public class ButtonHelper : MonoBehaviour {
 	}
 
 	public void Mute() {
-		
+		AudioListener.volume = AudioListener.volume > 0 ? 0 : 1;
 	}
 
 	public void Retry() {

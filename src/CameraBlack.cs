@@ -36,7 +36,7 @@ public class CameraBlack : MonoBehaviour {
 		}
 	}
 
-	void Blacken() {
+	public void Blacken() {
 		// Repeated calls while blackened do not extend the timer.
 		if(myCam == null || blackened) {
 			return;

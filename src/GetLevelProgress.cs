@@ -15,7 +15,7 @@ public class GetLevelProgress : MonoBehaviour
 
     void Start()
     {
-        unlockedLevels = GeneralManager.Instance.getHighestStage();
+        unlockedLevels = GeneralManager.Instance.getHighestStageUnlocked();
         myText.text = prefix + unlockedLevels.ToString() + "/" + totalLevels + suffix;
     }
 }

@@ -1,0 +1,5 @@
+public enum MenuPhase {
+	MainMenu,
+	Game,
+	Paused
+}

@@ -95,6 +95,8 @@ namespace UnityEngine {
 					Send(mb, "Start");
 				}
 			}
+			// What is turned on during Update gets its first Update in the next frame.
+			all = Array.FindAll(all, mb => mb.started && mb.onEnabled);
 			SendAll(all, "Update");
 			foreach(var invoke in invokes.FindAll(i => i.Item3 <= Time.time)) {
 				invokes.Remove(invoke);

@@ -8,11 +8,11 @@ using System.Collections.Generic;
 public class GameManager : MonoBehaviour {
 	public float flightHeight = 74f;
 	public Material damageMat;
-	public float reloadTime = 8f;
-	public float chargeTime = 1.5f;
-	public float enemySpeed = 80f;
-	public float crashDistance = 10f;
-	public float powerupTime = 5f;
+	private float reloadTime = 8f;
+	private float chargeTime = 1.5f;
+	private float enemySpeed = 80f;
+	private float crashDistance = 10f;
+	private float powerupTime = 5f;
 
 	private Transform player;
 	private Hitpoints playerHp;

@@ -21,8 +21,10 @@ public class GeneralManager : MonoBehaviour {
 	public PowerupData[] powerupData;
 	public MenuPhase menuPhase = MenuPhase.MainMenu;
 	/// <summary>
-	/// The powerups purchase. No store is part of this code, so nothing in the game sets it.
+	/// The powerups purchase. No store is part of this code, so nothing in the game sets it, and it
+	/// is neither saved nor set in the scene.
 	/// </summary>
+	[System.NonSerialized]
 	public bool powerupsIAPPurchased;
 	public static GeneralManager Instance = null;
 

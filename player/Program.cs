@@ -43,11 +43,10 @@ public static class Program {
 				return "scene " + Engine.sceneName;
 			case "click":
 				GameObject go = GameObject.Find(arg);
-				Button button = go != null ? go.GetComponent<Button>() : null;
-				if(button == null || !button.enabled) {
+				if(go == null || !Clickable(go.GetComponent<Button>())) {
 					return "no button " + arg;
 				}
-				button.onClick.Invoke();
+				go.GetComponent<Button>().onClick.Invoke();
 				return "clicked " + arg;
 			case "press":
 			case "hold":
@@ -76,6 +75,12 @@ public static class Program {
 		return "unknown command " + c[0];
 	}
 
+	/// <summary>An enabled button whose image, if it has one, takes clicks.</summary>
+	static bool Clickable(Button button) {
+		Image image = button != null ? button.GetComponent<Image>() : null;
+		return button != null && button.enabled && (image == null || image.raycastTarget);
+	}
+
 	static string Show() {
 		List<string> lines = new List<string> { "scene " + Engine.sceneName };
 		foreach(Text text in UnityEngine.Object.FindObjectsOfType(typeof(Text))) {
@@ -85,7 +90,7 @@ public static class Program {
 		}
 		List<string> buttons = new List<string>();
 		foreach(Button button in UnityEngine.Object.FindObjectsOfType(typeof(Button))) {
-			if(button.enabled) {
+			if(Clickable(button)) {
 				buttons.Add(button.name);
 			}
 		}

@@ -350,7 +350,7 @@ public static class Scenes {
 		GameObject icon = new GameObject("icon", typeof(RectTransform));
 		icon.transform.SetParent(canvas.transform, false);
 		((RectTransform)icon.transform).sizeDelta = new Vector2(76, 76);
-		icon.AddComponent<Image>();
+		icon.AddComponent<Image>().raycastTarget = false;
 		icon.AddComponent<Button>();
 		icon.AddComponent<PowerupMenuButton>();
 		IconsLayout layout = Add<IconsLayout>("IconsLayout", canvas);

@@ -271,6 +271,7 @@ public class MenuTests : PlayTest {
 		Assert.Equal(0.4f, Find<Image>("icon_ELECTRO").color.a);
 		Assert.Null(Find<AnimImageAlpha>("icon_ELECTRO"));
 		Assert.Equal(Color.clear, Find<Image>("icon_").color);
+		Assert.Equal("no button icon_", Do("click icon_"));
 		Do("click icon_ELECTRO");
 		Assert.True(Printed("sound: ELECTRO"));
 		Assert.False(GeneralManager.Instance.isPowerupsIAPPurchased());

@@ -42,10 +42,6 @@ namespace UnityEngine {
 	public class Renderer : Component {
 		public bool enabled = true;
 		public Material material;
-
-		public bool isVisible {
-			get { return Engine.IsVisible(this); }
-		}
 	}
 
 	public class LineRenderer : Renderer {
@@ -112,15 +108,12 @@ namespace UnityEngine {
 	public class AudioSource : Behaviour {
 		public AudioClip clip;
 		public bool loop;
-		public bool isPlaying;
 
 		public void Play() {
-			isPlaying = true;
 			PlayOneShot(clip);
 		}
 
 		public void Stop() {
-			isPlaying = false;
 		}
 
 		public void PlayOneShot(AudioClip sound) {

@@ -228,10 +228,6 @@ namespace UnityEngine {
 			}
 		}
 
-		internal static bool IsVisible(Renderer r) {
-			return visible.TryGetValue(r, out bool v) && v;
-		}
-
 		internal static GameObject Copy(GameObject original, Vector3 position, Quaternion rotation) {
 			GameObject go = Copy(original);
 			go.transform.position = position;

@@ -87,7 +87,9 @@ public class GameManager : MonoBehaviour {
 		}
 		stage = stageLibrary.stages[index].GetComponent<SpawnWavesMaster>();
 		// A continue spawns the interrupted wave again; a fresh run also gets its start powerup.
-		SpawnWave();
+		if(!won) {
+			SpawnWave();
+		}
 		if(!running) {
 			running = true;
 			runStart = Time.time;
@@ -114,18 +116,20 @@ public class GameManager : MonoBehaviour {
 	}
 
 	/// <summary>
-	/// Enemies close in while the player is a target; one that reaches the player crashes into it.
+	/// Enemies close in while the player is a target (a boss moves as one); an enemy or boss part
+	/// that reaches the player crashes into it.
 	/// </summary>
 	void MoveEnemies() {
+		HashSet<Transform> moved = new HashSet<Transform>();
 		foreach(GameObject enemy in enemyTargets.ToArray()) {
 			if(target == null) {
 				return;
 			}
-			Transform t = enemy.transform;
-			if(HeliSettings.enemyFollowPlayer) {
+			Transform t = enemy.transform.root;
+			if(HeliSettings.enemyFollowPlayer && moved.Add(t)) {
 				t.position += (player.position - t.position).normalized * enemySpeed * Time.deltaTime;
 			}
-			if(Vector3.Distance(t.position, player.position) < crashDistance) {
+			if(Vector3.Distance(enemy.transform.position, player.position) < crashDistance) {
 				enemy.GetComponent<Hitpoints>().Kill();
 				if(!godmode && playerCollider.enabled) {
 					playerHp.GotHit(1, "Crash");

@@ -88,6 +88,10 @@ public class GameTests : PlayTest {
 		Do("click enemyfollow");
 		KillWave();
 		Hitpoints core = Find<Hitpoints>("Core");
+		Do("click enemyfollow");
+		Do("wait 0.1");
+		Assert.Equal(new Vector3(-12, 0, 0), core.transform.localPosition);
+		Do("click enemyfollow");
 		core.GotHit(1, "Bullet");
 		core.GotHit(1, "Bullet");
 		Assert.Equal(2, core.hp);
@@ -159,6 +163,20 @@ public class GameTests : PlayTest {
 		Assert.Equal(3, Enemies().Count);
 		Assert.Equal(1, GameManager.Instance.getCurrentWave());
 		Assert.False(GameManager.Instance.isGameOver());
+	}
+
+	[Fact]
+	public void ContinueAfterAWinSpawnsNothing() {
+		Do("click start");
+		Do("wait 0.1");
+		Do("click enemyfollow");
+		KillWave();
+		Do("click continue");
+		Do("wait 0.1");
+		Do("click close");
+		Assert.Equal("scene game", Do("wait 0.1"));
+		Assert.Empty(Enemies());
+		Assert.True(GameManager.Instance.didPlayerWon());
 	}
 
 	[Fact]

@@ -38,21 +38,26 @@ public class MenuTests : PlayTest {
 	[Fact]
 	public void RatePromptShowsFromTheFifthStartUntilRated() {
 		Do("click accept");
+		Do("click exit");
+		Do("wait 0.1");
+		Do("click cancel");
+		Do("wait 0.1");
+		Assert.Equal(0, PlayerPrefs.GetInt("BootCount"));
 		for(int start = 1; start <= 5; start++) {
 			Assert.Null(GameObject.Find("ratepanel"));
-			Engine.LoadScene("title");
-			Do("wait 0.1");
+			Restart();
 		}
+		Assert.NotNull(GameObject.Find("ratepanel"));
 		Do("click notnow");
 		Assert.Null(GameObject.Find("ratepanel"));
-		Engine.LoadScene("title");
+		Restart();
 		Do("pad Gamepad One");
 		Do("wait 1.1");
 		Do("press Dash");
 		Do("wait 0.1");
 		Assert.True(Printed("open market://details?id=com.example.heli"));
 		Assert.Equal(1, PlayerPrefs.GetInt("RatingDone"));
-		Engine.LoadScene("title");
+		Restart();
 		Do("wait 1");
 		Assert.Null(GameObject.Find("ratepanel"));
 		Assert.Null(GameObject.Find("rate"));
@@ -61,13 +66,13 @@ public class MenuTests : PlayTest {
 	[Fact]
 	public void RateButtonShowsAfterFourStagesUntilRated() {
 		PlayerPrefs.SetInt("HighestStageCompleted", 4);
-		Engine.LoadScene("title");
+		Restart();
 		Do("wait 0.5");
 		Assert.Null(GameObject.Find("rate"));
 		Do("wait 0.5");
 		Do("click rate");
 		Assert.True(Printed("open market://details?id=com.example.heli"));
-		Engine.LoadScene("title");
+		Restart();
 		Do("wait 1");
 		Assert.Null(GameObject.Find("rate"));
 	}
@@ -78,8 +83,7 @@ public class MenuTests : PlayTest {
 		Do("click unlockhelis");
 		Do("click unlockpowerups");
 		GeneralManager.Instance.AddKill();
-		Engine.LoadScene("title");
-		Do("wait 0.1");
+		Restart();
 		Assert.Equal("4/100 LEVELS UNLOCKED", TextOf("progress"));
 		Assert.Equal("WAVE COUNT: 0\nWINS: 0\nKILL COUNT: 1\nPOWERUPS USED: 0\nHIGHEST STAGE: 4", TextOf("records"));
 		Assert.Equal("UNLOCKED POWER-UPS\n\nCLEANSE\nELECTRO\nGODMODE\n\nUNLOCKED STAGES:\n\nTUTORIAL\nHARBOR\nDESERT\nFORTRESS\nENDLESS\n"
@@ -146,8 +150,7 @@ public class MenuTests : PlayTest {
 		Do("click leaderboards");
 		Assert.True(Printed("leaderboard: you 0"));
 		Do("click signout");
-		Engine.LoadScene("title");
-		Do("wait 0.1");
+		Restart();
 		Assert.Equal("WORLD RANK: N/A", TextOf("rank"));
 		Do("click signin");
 		Assert.True(GPManager.Instance.IsUserAuthenticated());
@@ -166,8 +169,7 @@ public class MenuTests : PlayTest {
 		Do("click quit");
 		Assert.True(Application.quitRequested);
 		Assert.Equal(1, PlayerPrefs.GetInt("CancelAutomaticLogin"));
-		Engine.LoadScene("title");
-		Do("wait 0.1");
+		Restart();
 		Assert.False(GPManager.Instance.IsUserAuthenticated());
 	}
 

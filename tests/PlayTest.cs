@@ -15,6 +15,12 @@ public abstract class PlayTest : IDisposable {
 		Engine.Clear();
 		HeliSettings.enemyFollowPlayer = true;
 		Scenes.Register(testMode);
+		Restart();
+	}
+
+	/// <summary>Starts the game again, with the saved settings, as the player does.</summary>
+	protected static void Restart() {
+		RatePanels.bootCounted = false;
 		Engine.LoadScene("title");
 		Do("wait 0.1");
 	}

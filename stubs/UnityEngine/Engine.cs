@@ -13,6 +13,7 @@ namespace UnityEngine {
 		internal static List<Coroutine> coroutines = new List<Coroutine>();
 		internal static List<(GameObject, float)> destroys = new List<(GameObject, float)>();
 		internal static int frameCount;
+		static double clock;
 		static Dictionary<string, Action> scenes = new Dictionary<string, Action>();
 		static string sceneToLoad;
 		static Dictionary<Renderer, bool> visible = new Dictionary<Renderer, bool>();
@@ -67,6 +68,7 @@ namespace UnityEngine {
 			visible.Clear();
 			output.Clear();
 			sceneToLoad = null;
+			clock = 0;
 			Time.time = 0;
 			Time.timeScale = 1;
 			Input.Clear();
@@ -87,7 +89,9 @@ namespace UnityEngine {
 			frameCount++;
 			Time.unscaledDeltaTime = 1 / 60f;
 			Time.deltaTime = Time.unscaledDeltaTime * Time.timeScale;
-			Time.time += Time.deltaTime;
+			// Summed as a double, so that 60 frames make a whole second.
+			clock += Time.deltaTime;
+			Time.time = (float)clock;
 			MonoBehaviour[] all = behaviours.ToArray();
 			foreach(MonoBehaviour mb in all) {
 				if(mb.onEnabled && !mb.started) {
@@ -228,18 +232,11 @@ namespace UnityEngine {
 			}
 		}
 
-		internal static GameObject Copy(GameObject original, Vector3 position, Quaternion rotation) {
-			GameObject go = Copy(original);
-			go.transform.position = position;
-			go.transform.rotation = rotation;
-			return go;
-		}
-
 		/// <summary>
 		/// Copies the object with its children and components. Serialized fields are copied; references
 		/// to objects inside the copied hierarchy point at the copies.
 		/// </summary>
-		internal static GameObject Copy(GameObject original) {
+		internal static GameObject Copy(GameObject original, Vector3? position = null, Quaternion? rotation = null) {
 			Dictionary<object, object> map = new Dictionary<object, object>();
 			GameObject holder = new GameObject("holder");
 			holder.active = false;
@@ -248,6 +245,10 @@ namespace UnityEngine {
 				CopyFields(pair.Key, pair.Value, map);
 			}
 			copy.name = original.name + "(Clone)";
+			if(position != null) {
+				copy.transform.localPosition = position.Value;
+				copy.transform.localRotation = rotation.Value;
+			}
 			copy.transform.SetParent(null, false);
 			MarkDestroyed(holder);
 			return copy;

@@ -1,8 +1,7 @@
 using UnityEngine;
 
 /// <summary>
-/// Once seen and then hidden for more than removeAfter seconds, the object is disabled when it next
-/// leaves view.
+/// Once seen and then hidden for more than removeAfter seconds, the object is disabled.
 /// </summary>
 public class CurrentVisibility : MonoBehaviour {
 	[SerializeField]
@@ -20,9 +19,11 @@ public class CurrentVisibility : MonoBehaviour {
 		}
 		// if not visible, count the time
 		if(firstTimeSeen && !isVisible) {
-			// Counts only while hidden; the check happens in OnBecameInvisible, so an object that
-			// stays off screen past the limit is not disabled until it is seen and hidden again.
 			secondsBeenNotVisible += Time.deltaTime;
+			if(secondsBeenNotVisible > removeAfter) {
+				Reset();
+				gameObject.SetActive(false);
+			}
 		}
 	}
 

@@ -35,7 +35,7 @@ public class DevJoy : MonoBehaviour {
         // Turns the input 45 degrees so the keys line up with the angled camera view.
         playerDir = Quaternion.Euler(0, 45, 0) * playerDir;
 
-        Quaternion targetRotation = Quaternion.LookRotation(playerDir, Vector3.up);
+        Quaternion targetRotation = playerDir == Vector3.zero ? player.rotation : Quaternion.LookRotation(playerDir, Vector3.up);
         // Time.deltaTime * speed is near 1.3 at 60 FPS, so the turn is almost instant.
         player.rotation = Quaternion.Lerp(player.rotation, targetRotation, Time.deltaTime * speed);
 
@@ -67,7 +67,7 @@ public class DevJoy : MonoBehaviour {
         gunDir = Vector3.forward * tmp.y + Vector3.right * tmp.x;
         gunDir = Quaternion.Euler(0, 45, 0) * gunDir;
         
-        Quaternion gunRotation = Quaternion.LookRotation(gunDir, Vector3.up);
+        Quaternion gunRotation = gunDir == Vector3.zero ? gun.rotation : Quaternion.LookRotation(gunDir, Vector3.up);
         gun.rotation = gunRotation;
 
         // The gun is placed on the player after moving so it never lags a frame behind.

@@ -40,9 +40,9 @@ public class DroneCtrl : MonoBehaviour {
         if (JoystickControl.Instance.isConnected() && JoystickControl.Instance.isLeftStickPressed())
         {
             if (JoystickControl.Instance.getLeftStick().x < -0.1f)
-                rotDir = -1;
-            else if (JoystickControl.Instance.getLeftStick().x > 0.1f)
                 rotDir = 1;
+            else if (JoystickControl.Instance.getLeftStick().x > 0.1f)
+                rotDir = -1;
             else
                 rotDir = 0;
 

@@ -103,11 +103,16 @@ public class Hitpoints : MonoBehaviour
     }
 
     /// <summary>
-    /// Clears the dead flag when a pooled object is reused, so Kill and GotHit work again.
+    /// Clears the dead flag when a pooled object is reused, so Kill and GotHit work again, and puts
+    /// back the materials of a hit flash that deactivation cut short.
     /// </summary>
     void OnEnable()
     {
 		dead = false;
+        for (int i = 0; i < rendilista.Count; i++)
+        {
+            rendilista[i].material = materiaalilista[i];
+        }
     }
 
     void Update()
@@ -259,13 +264,14 @@ public class Hitpoints : MonoBehaviour
 	}
 
     /// <summary>
-    /// Restores hp to initHp, which includes any endless-wave bonus, and gives the player a fresh
-    /// shield before reactivating.
+    /// Restores hp to initHp, which includes any endless-wave bonus, brings back the parts and gives
+    /// the player a fresh shield before reactivating.
     /// </summary>
     public void Reset()
     {
         hp = initHp;
         dead = false;
+        ResetSubObjects();
         if (isPlayer)
         {
             GetComponent<PlayerShieldTimer>().Shield(1.8f);

@@ -38,6 +38,12 @@ public class DebugTests : PlayTest {
 		Assert.Equal(135, Find<Transform>("Gun").rotation.eulerAngles.y, 0);
 		Assert.Equal(player, Find<Transform>("Gun").position);
 		Assert.Equal(70, Find<Transform>("Spinner").rotation.eulerAngles.y, 0);
+		Do("axis Vertical 0");
+		Do("axis Horizontal 0");
+		Do("release L");
+		Do("hold I");
+		Do("wait 0.5");
+		Assert.Equal(90, Find<Transform>("Player").rotation.eulerAngles.y, 0);
 	}
 
 	[Fact]

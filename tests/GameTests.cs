@@ -38,6 +38,11 @@ public class GameTests : PlayTest {
 		Assert.Equal(player.rotation.eulerAngles, Find<Transform>("Shadow").rotation.eulerAngles);
 		Assert.Equal(player.forward * 69, Find<Rigidbody>("Shadow").velocity);
 		Assert.Equal(player.position, Find<Transform>("GuideArrow").position);
+		float drone = Find<Transform>("Drone").rotation.eulerAngles.y;
+		Do("pad Xbox");
+		Do("axis LeftStickHorizontal -1");
+		Do("wait 0.5");
+		Assert.InRange(Find<Transform>("Drone").rotation.eulerAngles.y, drone + 1, 180);
 	}
 
 	[Fact]
@@ -175,6 +180,7 @@ public class GameTests : PlayTest {
 		Do("wait 0.1");
 		Do("click close");
 		Assert.Equal("scene game", Do("wait 0.1"));
+		Do("wait 1");
 		Assert.Empty(Enemies());
 		Assert.True(GameManager.Instance.didPlayerWon());
 	}
@@ -265,6 +271,8 @@ public class GameTests : PlayTest {
 		Do("wait 4.5");
 		Assert.True(Printed("<color=#FF00FFFF>Beacon became invisible</color>"));
 		Assert.True(marker.enabled);
+		Do("wait 1");
+		Assert.Empty(Enemies());
 	}
 
 	[Fact]

@@ -180,7 +180,6 @@ public class GameTests : PlayTest {
 		Do("wait 0.1");
 		Do("click close");
 		Assert.Equal("scene game", Do("wait 0.1"));
-		Do("wait 1");
 		Assert.Empty(Enemies());
 		Assert.True(GameManager.Instance.didPlayerWon());
 	}

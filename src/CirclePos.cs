@@ -5,7 +5,7 @@ using UnityEngine;
 /// before reshuffling.
 /// </summary>
 public class CirclePos : MonoBehaviour {
-	private int x;
+	private int angleIndex;
 	public bool lookAtOrigo = true;
 	private int[] rotations = new int[] {0,15,30,45,60,75,90,105,120,135,150,165,180,195,210,225,240,255,270,285,300,315,330,345};
 
@@ -25,18 +25,18 @@ public class CirclePos : MonoBehaviour {
 	}
 
 	public void NextPos() {
-		int oldX = rotations[x];
+		int oldX = rotations[angleIndex];
 
-		// change x
-		x++;
+		// next angle
+		angleIndex++;
 		// Reshuffle only after the whole list is used, so no angle repeats within a cycle.
-		if(x >= rotations.Length) {
-			x = 0;
+		if(angleIndex >= rotations.Length) {
+			angleIndex = 0;
 			Shuffle();
 		}
 
 		// rotate on y and get new forward
-		Quaternion q = Quaternion.Euler(0, rotations[x], 0);
+		Quaternion q = Quaternion.Euler(0, rotations[angleIndex], 0);
 		Vector3 newForward = q * Vector3.forward;
 
 		// move position
@@ -48,13 +48,13 @@ public class CirclePos : MonoBehaviour {
 		}
 
 		// Direction from the new position toward the player, used as the facing.
-		Vector3 oldForward = GameManager.Instance.getPlayerTransform().position - newPos;
+		Vector3 toPlayer = GameManager.Instance.getPlayerTransform().position - newPos;
 			
 		transform.position = newPos;
 
 		// rotate
 		if(lookAtOrigo) {
-			transform.rotation = Quaternion.LookRotation(oldForward, transform.up);
+			transform.rotation = Quaternion.LookRotation(toPlayer, transform.up);
 		}
 	}
 

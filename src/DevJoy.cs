@@ -11,7 +11,7 @@ public class DevJoy : MonoBehaviour {
     Vector3 playerDir;
     Vector3 gunDir;
 
-    Vector2 tmp;
+    Vector2 aim;
 
     float treshold = 0.15f;
     float speed = 80.0f;
@@ -44,27 +44,27 @@ public class DevJoy : MonoBehaviour {
         if(Input.GetKey(KeyCode.I))
         {
             // Each aim axis eases toward -1, 0 or 1 at a rate of 10 per second instead of jumping.
-            tmp.y = Mathf.Lerp(tmp.y, 1, Time.deltaTime * 10);
+            aim.y = Mathf.Lerp(aim.y, 1, Time.deltaTime * 10);
         }
         else if (Input.GetKey(KeyCode.K))
         {
-            tmp.y = Mathf.Lerp(tmp.y, -1, Time.deltaTime * 10);
+            aim.y = Mathf.Lerp(aim.y, -1, Time.deltaTime * 10);
         }
         else
-            tmp.y = Mathf.Lerp(tmp.y, 0, Time.deltaTime * 10);
+            aim.y = Mathf.Lerp(aim.y, 0, Time.deltaTime * 10);
 
         if (Input.GetKey(KeyCode.J))
         {
-            tmp.x = Mathf.Lerp(tmp.x, -1, Time.deltaTime * 10);
+            aim.x = Mathf.Lerp(aim.x, -1, Time.deltaTime * 10);
         }
         else if (Input.GetKey(KeyCode.L))
         {
-            tmp.x = Mathf.Lerp(tmp.x, 1, Time.deltaTime * 10);
+            aim.x = Mathf.Lerp(aim.x, 1, Time.deltaTime * 10);
         }
         else
-            tmp.x = Mathf.Lerp(tmp.x, 0, Time.deltaTime * 10);
+            aim.x = Mathf.Lerp(aim.x, 0, Time.deltaTime * 10);
 
-        gunDir = Vector3.forward * tmp.y + Vector3.right * tmp.x;
+        gunDir = Vector3.forward * aim.y + Vector3.right * aim.x;
         gunDir = Quaternion.Euler(0, 45, 0) * gunDir;
         
         Quaternion gunRotation = gunDir == Vector3.zero ? gun.rotation : Quaternion.LookRotation(gunDir, Vector3.up);

@@ -9,7 +9,7 @@ public class DroneCtrl : MonoBehaviour {
     int rotDir;
     float rotSpeed = 1;
     float maxRotSpeed = 380;
-    float refe;
+    float rotSpeedVelocity;
 
     void Update()
     {
@@ -30,7 +30,7 @@ public class DroneCtrl : MonoBehaviour {
         if (rotDir != 0)
         {
             // Eases the speed from 1 toward 380 degrees per second over about a quarter second.
-            rotSpeed = Mathf.SmoothDamp(rotSpeed, maxRotSpeed, ref refe, 0.25f);
+            rotSpeed = Mathf.SmoothDamp(rotSpeed, maxRotSpeed, ref rotSpeedVelocity, 0.25f);
             transform.Rotate(Vector3.up * rotDir * rotSpeed * Time.deltaTime);
         }
         else
@@ -48,7 +48,7 @@ public class DroneCtrl : MonoBehaviour {
 
             if (rotDir != 0)
             {
-                rotSpeed = Mathf.SmoothDamp(rotSpeed, maxRotSpeed, ref refe, 0.25f);
+                rotSpeed = Mathf.SmoothDamp(rotSpeed, maxRotSpeed, ref rotSpeedVelocity, 0.25f);
                 transform.Rotate(Vector3.up * rotDir * rotSpeed * Time.deltaTime);
             }
             else

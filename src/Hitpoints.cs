@@ -131,12 +131,12 @@ public class Hitpoints : MonoBehaviour
         }
     }
 
-    public void GotHit(int dmg, string debugger)
+    public void GotHit(int dmg, string source)
     {
         if (dead)
             return;
         // Bosses ignore the 999 damage sent by a "KillAllEnemies" hit.
-        if (isBoss && dmg == 999 && debugger == "KillAllEnemies")
+        if (isBoss && dmg == 999 && source == "KillAllEnemies")
             return;
         // Bosses take at most one hit every 0.2 s, so a burst of bullets in the same moment counts
         // once.
@@ -149,7 +149,7 @@ public class Hitpoints : MonoBehaviour
 
         if (isPlayer)
         {
-			Debug.Log("PLAYER HIT FOR " + dmg + "HP by: " + debugger);
+			Debug.Log("PLAYER HIT FOR " + dmg + "HP by: " + source);
             if (SoundManager.Instance != null)
             {
                 SoundManager.Instance.PlayerHurt();

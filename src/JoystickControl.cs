@@ -219,11 +219,11 @@ public class JoystickControl : MonoBehaviour {
 
 	public Vector3 getRightStickDir()
 	{
-		Vector3 rD = new Vector3 (Input.GetAxis ("RightStickHorizontal"), Input.GetAxis ("RightStickVertical"), 0);
+		Vector3 dir = new Vector3 (Input.GetAxis ("RightStickHorizontal"), Input.GetAxis ("RightStickVertical"), 0);
 		// Rotates the stick direction 45° around Y. The input lies in the XY plane, so this mixes
 		// X into Z.
-		rD = Quaternion.Euler (0, 45, 0) * rD;
-		return rD;
+		dir = Quaternion.Euler (0, 45, 0) * dir;
+		return dir;
 	}
 
 	void CreateText(string myText)
@@ -232,8 +232,8 @@ public class JoystickControl : MonoBehaviour {
 		// itself after 1 s.
 		if (notifierPrefab && GameObject.Find ("Canvas") != null) {
 			GameObject newText = Instantiate (notifierPrefab);
-			Notifier tInfo = newText.GetComponent<Notifier> ();
-			tInfo.UpdateTextImage (myText, null);
+			Notifier notifier = newText.GetComponent<Notifier> ();
+			notifier.UpdateTextImage (myText, null);
 
 			RectTransform rectTransform = newText.GetComponent<RectTransform> ();
 			rectTransform.transform.SetParent(GameObject.Find ("Canvas").transform, false);

@@ -39,8 +39,8 @@ public class PlayerSteer : MonoBehaviour {
     void Tilting(float rotDir) {
         // For example, rotDir 1 with tiltAngle 15 gives a roll of -15 degrees around the local Z
         // axis.
-        float a = -rotDir * tiltAngle;
-        Quaternion b = Quaternion.Euler(0.0f, 0.0f, a);
-        mesh.localRotation = Quaternion.Slerp(mesh.localRotation, b, Time.deltaTime * tiltSpeed);;
+        float roll = -rotDir * tiltAngle;
+        Quaternion tilt = Quaternion.Euler(0.0f, 0.0f, roll);
+        mesh.localRotation = Quaternion.Slerp(mesh.localRotation, tilt, Time.deltaTime * tiltSpeed);
     }
 }

@@ -5,7 +5,6 @@ public class ButtonVFX : MonoBehaviour {
 	public Image myImage;
 	public Sprite[] mySprites;
 	private Color myColor = Color.white;
-	private float tmpAlpha;
 
 	void Start(){
 		myColor = myImage.color;
@@ -19,14 +18,13 @@ public class ButtonVFX : MonoBehaviour {
 		myImage.sprite = mySprites[current];
 
 		if(current > 1) {
-			tmpAlpha = 1;
+			myColor.a = 1;
 		} else if(current == 1) {
-			tmpAlpha = 0.7f;
+			myColor.a = 0.7f;
 		} else {
-			tmpAlpha = 0.2f;
+			myColor.a = 0.2f;
 		}
 
-		myColor.a = tmpAlpha;
 		myImage.color = myColor;
 	}
 }

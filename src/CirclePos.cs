@@ -25,8 +25,6 @@ public class CirclePos : MonoBehaviour {
 	}
 
 	public void NextPos() {
-		int oldX = rotations[angleIndex];
-
 		// next angle
 		angleIndex++;
 		// Reshuffle only after the whole list is used, so no angle repeats within a cycle.

@@ -30,8 +30,7 @@ public class DebugPowerupUI : MonoBehaviour {
 
 	private void UpdateUI() {
 		// Shown as 1-based, e.g. index 0 of 12 displays "1/12".
-		int tmpIndex = index + 1;
-		teksti.text = tmpIndex.ToString() + "/" + GeneralManager.Instance.powerupData.Length.ToString()
+		teksti.text = (index + 1) + "/" + GeneralManager.Instance.powerupData.Length.ToString()
 			+ "\n" + GeneralManager.Instance.getPowerupName(index);
 		ikoni.sprite = GeneralManager.Instance.getPowerupIcon(index);
 	}

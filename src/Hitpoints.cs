@@ -94,7 +94,7 @@ public class Hitpoints : MonoBehaviour
         for (int i = 0; i < subObjects.Length; i++)
         {
             // The activeSelf check makes sure each part explodes only once.
-            if (subObjects[i].health <= damageTaken && subObjects[i].obj.activeSelf == true)
+            if (subObjects[i].health <= damageTaken && subObjects[i].obj.activeSelf)
             {
                 subObjects[i].obj.SetActive(false);
                 PoolManager.Instance.RespawnPrefab("explosion", transform.position);

@@ -236,7 +236,7 @@ public class JoystickControl : MonoBehaviour {
 			notifier.UpdateTextImage (myText, null);
 
 			RectTransform rectTransform = newText.GetComponent<RectTransform> ();
-			rectTransform.transform.SetParent(GameObject.Find ("Canvas").transform, false);
+			rectTransform.SetParent(GameObject.Find ("Canvas").transform, false);
 			rectTransform.localScale = Vector3.one;
 			newText.SetActive (true);
 			Destroy (newText, 1f);

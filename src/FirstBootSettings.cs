@@ -10,8 +10,8 @@ public class FirstBootSettings : MonoBehaviour {
         if(PlayerPrefs.HasKey("StageWasUnlocked"))
             PlayerPrefs.DeleteKey("StageWasUnlocked");
 
-        // VideoFX is rewritten on every start from the current quality level, so the check at 432
-        // always finds the key.
+        // VideoFX is rewritten on every start from the current quality level, so the VideoFX check
+        // below always finds the key.
         if (QualitySettings.GetQualityLevel() > 0)
             PlayerPrefsX.SetBool("VideoFX", true);
         else

@@ -44,25 +44,25 @@ public class DevJoy : MonoBehaviour {
         if(Input.GetKey(KeyCode.I))
         {
             // Each aim axis eases toward -1, 0 or 1 at a rate of 10 per second instead of jumping.
-            aim.y = Mathf.Lerp(aim.y, 1, Time.deltaTime * 10);
+            aim.y = Mathf.Lerp(aim.y, 1, Time.deltaTime * gunspeed);
         }
         else if (Input.GetKey(KeyCode.K))
         {
-            aim.y = Mathf.Lerp(aim.y, -1, Time.deltaTime * 10);
+            aim.y = Mathf.Lerp(aim.y, -1, Time.deltaTime * gunspeed);
         }
         else
-            aim.y = Mathf.Lerp(aim.y, 0, Time.deltaTime * 10);
+            aim.y = Mathf.Lerp(aim.y, 0, Time.deltaTime * gunspeed);
 
         if (Input.GetKey(KeyCode.J))
         {
-            aim.x = Mathf.Lerp(aim.x, -1, Time.deltaTime * 10);
+            aim.x = Mathf.Lerp(aim.x, -1, Time.deltaTime * gunspeed);
         }
         else if (Input.GetKey(KeyCode.L))
         {
-            aim.x = Mathf.Lerp(aim.x, 1, Time.deltaTime * 10);
+            aim.x = Mathf.Lerp(aim.x, 1, Time.deltaTime * gunspeed);
         }
         else
-            aim.x = Mathf.Lerp(aim.x, 0, Time.deltaTime * 10);
+            aim.x = Mathf.Lerp(aim.x, 0, Time.deltaTime * gunspeed);
 
         gunDir = Vector3.forward * aim.y + Vector3.right * aim.x;
         gunDir = Quaternion.Euler(0, 45, 0) * gunDir;
